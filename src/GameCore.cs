@@ -910,10 +910,10 @@ public class GameCore : MonoBehaviour
 			int x4;
 			int w;
 			
-			// Paid editions show three equal thirds (Play, Credits, Quit). Free editions use
-			// quarters with an extra store button in the 50% slot, which is x4. x4 = -1 is only
-			// used by the Android_paid "No ads" branch.
-			if ((target == Targets.version.Android_paid) || (target == Targets.version.iOS_paid))
+			// iOS_paid shows three equal thirds (Play, Credits, Quit) and no store button, so its
+			// x4 = -1 is never drawn. The other editions use quarters with a store button (Full
+			// version or No ads) in the 50% slot, which is x4.
+			if (target == Targets.version.iOS_paid)
 			{
 				x1 = 0;
 				x2 = widthp(33);
