@@ -92,9 +92,17 @@ namespace UnityEngine
 				method = key.Item1.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				messages[key] = method;
 			}
-			if (method != null)
+			// As in the engine, a script's exception is logged and the frame goes on.
+			try
 			{
-				method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
+				if (method != null)
+				{
+					method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
+				}
+			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine(e);
 			}
 		}
 
