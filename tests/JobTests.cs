@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -16,7 +17,7 @@ public class JobTests
 
 	private static float[] xyz(string position)
 	{
-		return position.Split(' ').Select(float.Parse).ToArray();
+		return position.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
 	}
 
 	[Fact]
