@@ -83,13 +83,14 @@ public class iTween : MonoBehaviour
 		}
 		float left = part * length;
 		int segment = 1;
-		while (segment < path.Length - 1 && left > Vector3.Distance(path[segment - 1], path[segment]))
+		float span = Vector3.Distance(path[0], path[1]);
+		while (segment < path.Length - 1 && left > span)
 		{
-			left -= Vector3.Distance(path[segment - 1], path[segment]);
+			left -= span;
 			segment++;
+			span = Vector3.Distance(path[segment - 1], path[segment]);
 		}
 		Vector3 way = path[segment] - path[segment - 1];
-		float span = way.magnitude;
 		transform.position = span > 0f ? path[segment - 1] + way * (Math.Min(left, span) / span) : path[segment];
 		if (orient && span > 0f)
 		{
