@@ -49,12 +49,14 @@ public static class Program
 				frame();
 				break;
 			case "drag":
-				point_at(number(words[1]), number(words[2]));
+				float x1 = number(words[1]);
+				float y1 = number(words[2]);
+				point_at(x1, y1);
 				Input.mouse_held = true;
 				frame();
 				for (int i = 1; i <= 10; i++)
 				{
-					point_at(number(words[1]) + (number(words[3]) - number(words[1])) * i / 10, number(words[2]) + (number(words[4]) - number(words[2])) * i / 10);
+					point_at(x1 + (number(words[3]) - x1) * i / 10, y1 + (number(words[4]) - y1) * i / 10);
 					frame();
 				}
 				Input.mouse_held = false;
