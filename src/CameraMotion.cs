@@ -271,7 +271,7 @@ public class CameraMotion : MonoBehaviour
 
                         if (x_step < -10.0f)
                         {
-                            x_step = -10.0f;
+                            x_step = -20.0f;
                         }
 
                         if (y_step < -10.0f)

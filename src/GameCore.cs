@@ -203,7 +203,7 @@ public class GameCore : MonoBehaviour
 		}
 
 		// The joystick exists only in playable levels; OnEnable and OnDisable subscribe to its
-		// events only under the same condition.
+		// events only under the same condition, while OnDestroy unsubscribes in any level.
 		if (!is_level_playable())
 		{
 			Destroy (GameObject.Find("EasyJoystick"));
@@ -268,9 +268,9 @@ public class GameCore : MonoBehaviour
 			if (PlayerPrefs.GetString("level_stars") != null)
 			{
 				string[] stars_string = PlayerPrefs.GetString("level_stars").Split(',');
-				// Writes past total_levels would throw if the saved string holds more entries than
-				// the array, for example more than 10 entries when total_levels is 10.
-				for (int i = 0; i < stars_string.Length; i++)
+				// Entries past the array are skipped, for example when the save holds 100 entries
+				// and total_levels is 10.
+				for (int i = 0; (i < stars_string.Length) && (i < level_stars.Length); i++)
 				{
 					try
 					{
@@ -1781,8 +1781,8 @@ public class GameCore : MonoBehaviour
 	private static Vector3 chase_ini_pos;
 
 	/// <summary>
-	/// Event wiring follows the same condition as the joystick's survival in Start; "Chase" must
-	/// exist in every playable scene.
+	/// Event wiring follows the same condition as the joystick's survival in Start, and OnDestroy
+	/// unwires in any level; "Chase" must exist in every playable scene.
 	/// </summary>
 	private void OnEnable()
 	{
@@ -1823,7 +1823,8 @@ public class GameCore : MonoBehaviour
 	/// </summary>
 	private void OnDestroy()
 	{
-		if (is_level_playable())
+		// Whatever the level: the level may have switched before this runs, and removing a
+		// handler that is not there is harmless.
 		{
 			//Remove Finger Up/Down subscription
 			EasyJoystick.On_JoystickTouchStart -= On_JoystickTouchStart;

@@ -24,7 +24,7 @@ public class HUDFPS : MonoBehaviour
 			timeleft -= Time.deltaTime;
 			// Sums per-frame rates scaled by timeScale. At deltaTime 0.02 and timeScale 1 this
 			// adds 50, and while paused it adds 0.
-			accum += Time.timeScale/Time.deltaTime;
+			accum += (Time.deltaTime > 0) ? Time.timeScale/Time.deltaTime : 0;
 			++frames;
 			
 			// Interval ended - update GUI text and start new interval

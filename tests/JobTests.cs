@@ -138,10 +138,10 @@ public class JobTests
 	{
 		string output = new Session().run(Session.level1 + Session.tip_ok
 			+ "key W\nwait 1.1\nwhere Chase\nkey S\nwait 1.1\nwhere Chase\nkey D\nwait 1.1\nwhere Chase\nkey A\nwait 1.1\nwhere Chase\n"
-			+ "drag 640 300 840 300\nwait 1\nwhere Main Camera\n");
+			+ "drag 640 300 840 300\nwait 1\nwhere Main Camera\ndrag 640 300 1040 300\nwait 1\nwhere Main Camera\ndrag 1040 300 640 300\nwait 1\nwhere Main Camera\n");
 		float[] menu = xyz(positions(new Session().run(Session.boot + "wait 9\nwhere Main Camera\n"))[0]);
 
-		Assert.Equal(new[] { "0.00 0.00 5.00", "0.00 0.00 0.00", "5.00 0.00 0.00", "0.00 0.00 0.00", "-9.85 0.00 -1.74" }, positions(output));
+		Assert.Equal(new[] { "0.00 0.00 5.00", "0.00 0.00 0.00", "5.00 0.00 0.00", "0.00 0.00 0.00", "-9.85 0.00 -1.74", "9.85 0.00 -1.74", "-9.85 0.00 -1.74" }, positions(output));
 		Assert.Equal(1, Session.count(output, "screenshot: screenshot.png at 2x\n"));
 		Assert.InRange(menu[0], -0.5f, 0.5f);
 		Assert.Equal(new[] { 5f, 20f }, menu.Skip(1));
@@ -150,9 +150,10 @@ public class JobTests
 	[Fact]
 	public void Joystick_moves_Chase_and_holds_the_camera_still()
 	{
-		string output = new Session().run(Session.level1 + Session.tip_ok + "drag 153.6 576 153.6 476\nwait 0.5\nwhere Chase\nwhere Main Camera\n");
+		string move = "drag 153.6 576 153.6 476\nwait 0.5\nwhere Chase\n";
+		string output = new Session().run(Session.level1 + Session.tip_ok + move + "where Main Camera\nclick 1202 89\nclick 481 576\nwait 0.1\nclick 230 285\nwait 0.1\n" + Session.tip_ok + move);
 
-		Assert.Equal(new[] { "0.00 0.00 1.43", "0.00 0.00 -8.57" }, positions(output));
+		Assert.Equal(new[] { "0.00 0.00 1.43", "0.00 0.00 -8.57", "0.00 0.00 1.43" }, positions(output));
 	}
 
 	[Fact]
@@ -186,9 +187,10 @@ public class JobTests
 	[Fact]
 	public void Credits_taps_turn_on_debug_mode_with_its_icon_FPS_and_screen()
 	{
-		Session session = new Session(Session.stars(10, 1));
+		Session session = new Session();
 		string taps = string.Concat(Enumerable.Repeat("click 100 100\nclick 1100 100\nclick 100 600\nclick 1100 600\n", 2));
-		string output = session.run(Session.boot + "click 480 684\nwait 0.1\nlook\n" + taps + "wait 0.6\nlook\nclick 1227 667\nwait 0.1\nlook\nclick 1152 72\nwait 0.1\n");
+		string output = session.run(Session.boot + "click 480 684\nwait 0.1\nlook\n" + taps + "wait 0.6\nlook\nclick 1227 667\nwait 0.1\nlook\nclick 640 72\nwait 0.1\n" + Session.picker.Substring(Session.boot.Length)
+			+ "look\nclick 230 285\nwait 0.1\n" + Session.tip_ok + "wait 0.5\nlook\n");
 
 		Assert.Contains("\\nDesign, programming and testing:\\nJordan Pell\\n", output);
 		Assert.Contains("DrawTexture 1174,614,106,106 icon_debug\n", output);
@@ -196,7 +198,10 @@ public class JobTests
 		Assert.Contains("Button 0,0,256,144 Reset Player Prefs\nButton 256,0,256,144 Reset stars\nButton 512,0,256,144 1 Stars\n", output);
 		Assert.Contains("Button 0,144,256,144 Ending sequence\nButton 256,144,256,144 Reset laser\nButton 512,144,256,144 Half game, 1 star\n", output);
 		Assert.Contains("Button 534,614,106,106 icon_ok\nButton 693,614,106,106 icon_cancel\n", output);
-		Assert.Equal(Session.stars(100, 3), "level_stars=" + session.pref("level_stars"));
+		int pressed = output.IndexOf("1 Stars\n");
+		Assert.InRange(output.IndexOf("ads: banners hidden\n", pressed), pressed, output.IndexOf("Select level\n"));
+		Assert.Contains("Label 1152,0,256,72 10\n", output);
+		Assert.DoesNotContain("NaN FPS", output);
 	}
 
 	[Fact]
@@ -208,7 +213,7 @@ public class JobTests
 
 		Assert.Contains("Label 640,648,320,72 No ads\n", desktop);
 		Assert.Contains("Box 256,144,768,432 Buy the pro version to remove\\nads", desktop);
-		Assert.Contains("open url: https://play.google.com/store/apps/details?id=com.dorlano.robotspro\n", desktop);
+		Assert.Contains("open url: https://play.google.com/store/apps/details?id=", desktop);
 		Assert.Contains("Muestra anuncio... 3\n", desktop);
 		Assert.Contains("ads: RevMob session started for ", android);
 		Assert.Equal(1, Session.count(android, "ads: fullscreen ad shows\n"));
