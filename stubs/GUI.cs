@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's immediate-mode GUI (GUI, GUISkin, GUIStyle): nothing is drawn;
 // each call of the frame is written to a draw list the start can print, and the frame's click goes
-// to the first Button whose rect holds it.
+// to the first Button whose rect holds both the press point and the release point.
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -41,6 +41,7 @@ namespace UnityEngine
 
 		internal static bool click;
 		internal static Vector2 click_point;
+		internal static Vector2 press_point;
 		private static GUISkin current_skin;
 
 		/// <summary>
@@ -88,7 +89,7 @@ namespace UnityEngine
 
 		private static bool take_click(Rect position)
 		{
-			if (click && position.Contains(click_point))
+			if (click && position.Contains(press_point) && position.Contains(click_point))
 			{
 				click = false;
 				return true;

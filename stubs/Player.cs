@@ -322,7 +322,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A release of the held button is the frame's click for the GUI, at its top-left point.
+		/// A release of the held button is the frame's click for the GUI, at its top-left point; the
+		/// press's point is kept from the frame the button went down.
 		/// </summary>
 		internal static void begin_frame()
 		{
@@ -330,6 +331,10 @@ namespace UnityEngine
 			last_position = mousePosition;
 			GUI.click = was_held && !mouse_held;
 			GUI.click_point = new Vector2(mousePosition.x, Screen.height - mousePosition.y);
+			if (mouse_held && !was_held)
+			{
+				GUI.press_point = GUI.click_point;
+			}
 			was_held = mouse_held;
 		}
 	}
