@@ -202,8 +202,8 @@ public class GameCore : MonoBehaviour
 			Instantiate(space_scene_6, this.transform.position, this.transform.rotation);
 		}
 
-		// The joystick exists only in playable levels; OnEnable and OnDisable subscribe to its
-		// events only under the same condition, while OnDestroy unsubscribes in any level.
+		// The joystick exists only in playable levels; OnEnable subscribes to its events only
+		// under the same condition, while OnDisable and OnDestroy unsubscribe in any level.
 		if (!is_level_playable())
 		{
 			Destroy (GameObject.Find("EasyJoystick"));
@@ -1781,8 +1781,8 @@ public class GameCore : MonoBehaviour
 	private static Vector3 chase_ini_pos;
 
 	/// <summary>
-	/// Event wiring follows the same condition as the joystick's survival in Start, and OnDestroy
-	/// unwires in any level; "Chase" must exist in every playable scene.
+	/// Event wiring follows the same condition as the joystick's survival in Start, and OnDisable
+	/// and OnDestroy unwire in any level; "Chase" must exist in every playable scene.
 	/// </summary>
 	private void OnEnable()
 	{
@@ -1803,7 +1803,7 @@ public class GameCore : MonoBehaviour
 	}
 	private void OnDisable()
 	{
-		if (is_level_playable())
+		// Whatever the level, as in OnDestroy.
 		{
 			//Remove Finger Up/Down subscription
 			EasyJoystick.On_JoystickTouchStart -= On_JoystickTouchStart;
