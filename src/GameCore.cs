@@ -619,7 +619,7 @@ public class GameCore : MonoBehaviour
 			
 			// HUD is laid out left to right: robot icon, count, shots icon, count. The right-side
 			// buttons are laid out right to left from the screen edge.
-			cursorx += icon_size / 2 + (int)widthp(5);
+			cursorx += icon_size / 2 + widthp(5);
 			cursory = heightp(5);
 			GUI.Label(new Rect(cursorx, cursory, icon_size, icon_size), string.Empty + robots_remaining);
 			
@@ -627,14 +627,14 @@ public class GameCore : MonoBehaviour
 			cursory = heightp(5);
 			GUI.DrawTexture(new Rect(cursorx, cursory, icon_size, icon_size), icon_shoots);
 			
-			cursorx += icon_size / 2 + (int)widthp(5);
+			cursorx += icon_size / 2 + widthp(5);
 			cursory = heightp(5);
 			GUI.Label(new Rect(cursorx, cursory, icon_size, icon_size), string.Empty + shoots_remaining);
 			
 			cursorx = Screen.width;
 			cursory = heightp(5);
 			
-			cursorx -= (int)widthp(2);
+			cursorx -= widthp(2);
 			cursorx -= icon_size;
 			GUI.DrawTexture(new Rect(cursorx, cursory, icon_size, icon_size), icon_menu);
 						
@@ -648,7 +648,7 @@ public class GameCore : MonoBehaviour
 				screen_id = GUIScreens.screen.Confirm_menu;
 			}
 						
-			cursorx -= (int)widthp(2);
+			cursorx -= widthp(2);
 			cursorx -= icon_size;
 			GUI.DrawTexture(new Rect(cursorx, cursory, icon_size, icon_size), icon_pause);
 			
@@ -670,7 +670,7 @@ public class GameCore : MonoBehaviour
 				}
 			}
 			
-			cursorx -= (int)widthp(2);
+			cursorx -= widthp(2);
 			cursorx -= icon_size;
 			if (AudioListener.volume > 0f)
 			{
@@ -695,7 +695,7 @@ public class GameCore : MonoBehaviour
 				}
 			}
 
-			cursorx -= (int)widthp(2);
+			cursorx -= widthp(2);
 			cursorx -= icon_size;
 			// The icon only reflects availability. The button always opens the confirm screen,
 			// which shows a refusal when the superweapon is unavailable.
@@ -714,7 +714,7 @@ public class GameCore : MonoBehaviour
 				screen_id = GUIScreens.screen.Confirm_atomic;
 			}
 						
-			cursorx -= (int)widthp(2);
+			cursorx -= widthp(2);
 			cursorx -= icon_size;
 			GUI.DrawTexture(new Rect(cursorx, cursory, icon_size, icon_size), icon_reload);
 									
