@@ -208,10 +208,6 @@ public class GameCore : MonoBehaviour
 		{
 			Destroy (GameObject.Find("EasyJoystick"));
 		}
-		else
-		{
-			GameObject joystick = GameObject.Find("EasyJoystick");
-		}
 		
 		RenderSettings.ambientLight = new Color(1f, 1f, 1f, 1f);
 		RenderSettings.skybox = skybox1;
