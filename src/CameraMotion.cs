@@ -190,10 +190,10 @@ public class CameraMotion : MonoBehaviour
 
     public void strafe_forward()
     {
-        Vector3 right = target.transform.forward;
+        Vector3 forward = target.transform.forward;
         // Flattened so a pitched view still moves the target level.
-        right.y = 0;
-        Vector3 new_pos = target.transform.position + 5.0f * right;
+        forward.y = 0;
+        Vector3 new_pos = target.transform.position + 5.0f * forward;
         if (Vector3.Distance(new_pos, ini_pos) <= distanceMax)
         {
             iTween.MoveTo(target, new_pos, 1.0f);
@@ -202,9 +202,9 @@ public class CameraMotion : MonoBehaviour
 
     public void strafe_backward()
     {
-        Vector3 right = target.transform.forward;
-        right.y = 0;
-        Vector3 new_pos = target.transform.position - 5.0f * right;
+        Vector3 forward = target.transform.forward;
+        forward.y = 0;
+        Vector3 new_pos = target.transform.position - 5.0f * forward;
         if (Vector3.Distance(new_pos, ini_pos) <= distanceMax)
         {
             iTween.MoveTo(target, new_pos, 1.0f);

@@ -1098,23 +1098,23 @@ public class GameCore : MonoBehaviour
 
 			// Four invisible corner buttons build a tap sequence that check_secret_code compares.
 			// secret_code is cleared each time Credits is entered.
-			int cam_size = widthp(20);
-			if (GUI.Button(new Rect(widthp(0), heightp(0), cam_size, cam_size), string.Empty))
+			int corner_size = widthp(20);
+			if (GUI.Button(new Rect(widthp(0), heightp(0), corner_size, corner_size), string.Empty))
 			{
 				secret_code += "1";
 				check_secret_code();
 			}
-			if (GUI.Button(new Rect(Screen.width - cam_size, heightp(0), cam_size, cam_size), string.Empty))
+			if (GUI.Button(new Rect(Screen.width - corner_size, heightp(0), corner_size, corner_size), string.Empty))
 			{
 				secret_code += "2";
 				check_secret_code();
 			}
-			if (GUI.Button(new Rect(widthp(0), Screen.height - cam_size, cam_size, cam_size), string.Empty))
+			if (GUI.Button(new Rect(widthp(0), Screen.height - corner_size, corner_size, corner_size), string.Empty))
 			{
 				secret_code += "3";
 				check_secret_code();
 			}
-			if (GUI.Button(new Rect(Screen.width - cam_size, Screen.height - cam_size, cam_size, cam_size), string.Empty))
+			if (GUI.Button(new Rect(Screen.width - corner_size, Screen.height - corner_size, corner_size, corner_size), string.Empty))
 			{
 				secret_code += "4";
 				check_secret_code();
@@ -1549,7 +1549,7 @@ public class GameCore : MonoBehaviour
 		// Stars fill 60% of the tile width, each star a third of that, with a 20% left margin.
 		// Example: a 150 px tile gives 30 px stars starting 30 px in.
 		int star_width = 60 * level_width / 100;
-		int star_height_space = 20 * level_width / 100;
+		int star_left_margin = 20 * level_width / 100;
 		int star_size = star_width / 3;
 
 		Texture2D star1;
@@ -1580,9 +1580,9 @@ public class GameCore : MonoBehaviour
 			star2 = icon_star_off;
 			star3 = icon_star_off;
 		}
-		GUI.DrawTexture(new Rect(cursorx + star_height_space, cursory + heightp(5) + level_height / 2, star_size, star_size), star1);
-		GUI.DrawTexture(new Rect(cursorx + star_height_space + star_size, cursory + heightp(5) + level_height / 2, star_size, star_size), star2);
-		GUI.DrawTexture(new Rect(cursorx + star_height_space + star_size * 2, cursory + heightp(5) + level_height / 2, star_size, star_size), star3);
+		GUI.DrawTexture(new Rect(cursorx + star_left_margin, cursory + heightp(5) + level_height / 2, star_size, star_size), star1);
+		GUI.DrawTexture(new Rect(cursorx + star_left_margin + star_size, cursory + heightp(5) + level_height / 2, star_size, star_size), star2);
+		GUI.DrawTexture(new Rect(cursorx + star_left_margin + star_size * 2, cursory + heightp(5) + level_height / 2, star_size, star_size), star3);
 	}
 	
 	private void check_secret_code()
